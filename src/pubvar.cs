@@ -15,7 +15,7 @@ public class pubvar {
 	public static float baseW = 1024;
 	public static float baseH = 768;
 	public static float deltaW;
-	public static Vector2 scale = new Vector2(1, 1);
+	public static Vector2 scale;
 	public static Vector2 pivotPoint;
 
 	public static string myTitle = "Game & eSports English Tutor";
