@@ -281,7 +281,7 @@ public class mainscenecode1 : MonoBehaviour {
         pubvar.xmode = 0;
         pubvar.stringOfEmail = PlayerPrefs.GetString("PlayerEmail");
         pubvar.stringOfPwd = PlayerPrefs.GetString("stringOfPwd");
-        tmpTogg = 0;
+        tmpTogg = PlayerPrefs.GetInt("SavePwd");
 
         	// Color32: r, g, b, a
 		pubvar.aa1 = xxx.MakeTex( 2, 2, new Color32(200,200,200,255) );
@@ -332,6 +332,7 @@ public class mainscenecode1 : MonoBehaviour {
 		guiStyle.alignment = TextAnchor.MiddleCenter;
 		guiStyle.normal.textColor = pubvar.mycolor8;
 		GUI.Label(new Rect(pubvar.deltaW, 438, pubvar.baseW, 35), pubvar.myMsg, guiStyle);
+		tmpTogg = GUI.Toggle(new Rect(pubvar.deltaW+336, 500, 458, 40), tmpTogg!=0, pubvar.StrTable[14]) ? 1 : 0;
 		guiStyle.fontSize=30;
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		guiStyle.alignment = TextAnchor.MiddleLeft;

@@ -41,6 +41,7 @@ public class pubvar {
 		StrTable[11] = "Cannot reach the server.";
 		StrTable[12] = "Logged in.";
 		StrTable[13] = "Wrong e-mail or password.";
+		StrTable[14] = "Remember password";
 		StrTable[57] = " - Login";
 		StrTable[171] = "Help";
 	}

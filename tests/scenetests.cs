@@ -47,9 +47,9 @@ public class scenetests {
 		PlayerPrefs.SetString("stringOfPwd", "abc");
 		host.Open();
 		Assert.Equal(new string[] {
-			"label: " + pubvar.myTitle + pubvar.StrTable[57], "field: me@example.com", "field: ***", "label: " + pubvar.myMsg,
-			"button: Login", "button: Help", "button: Copyright", "button: Website" }, GUI.drawn.GetRange(0, 8));
-		Assert.StartsWith("label: Copyright © 2013~" + Year + " ", GUI.drawn[8]);
+			"label: " + pubvar.myTitle + pubvar.StrTable[57], "field: me@example.com", "field: ***", "label: " + pubvar.myMsg, "toggle: [ ] " + pubvar.StrTable[14],
+			"button: Login", "button: Help", "button: Copyright", "button: Website" }, GUI.drawn.GetRange(0, 9));
+		Assert.StartsWith("label: Copyright © 2013~" + Year + " ", GUI.drawn[9]);
 	}
 
 	[Fact]

@@ -160,6 +160,12 @@ namespace UnityEngine
             return text == clicked;
         }
 
+        public static bool Toggle(Rect position, bool value, string text)
+        {
+            drawn.Add("toggle: " + (value ? "[x] " : "[ ] ") + text);
+            return text == clicked ? !value : value;
+        }
+
         private static string Typed(string text)
         {
             string t;
@@ -230,6 +236,12 @@ namespace UnityEngine
         }
 
         public static void SetString(string key, string value) { Load()[key] = value; Save(); }
+        public static int GetInt(string key)
+        {
+            int v;
+            return int.TryParse(GetString(key), out v) ? v : 0;
+        }
+
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
         public static void DeleteKey(string key) { Load().Remove(key); Save(); }
     }
