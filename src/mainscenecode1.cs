@@ -12,7 +12,7 @@ public class mainscenecode1 : MonoBehaviour {
     public Texture pwdTexture;
     private int tmpTogg;
 	private myLogin xlogin = new myLogin();
-	private pubvar xxx = new pubvar();
+	private pubvar xpubvar = new pubvar();
 
 	private GUIStyle guiStyle = new GUIStyle();  
 	private GUIStyle guiStyle2 = new GUIStyle();
@@ -26,7 +26,7 @@ public class mainscenecode1 : MonoBehaviour {
 
         pubvar.myinttmp = pubvar.myint;     //for samsung Galaxy N7100
         pubvar.myScreenW = Screen.width;     //for samsung Galaxy N7100
-        xxx.AdjScale();
+        xpubvar.AdjScale();
 
 		pubvar.mydic.wid [1] = 1; pubvar.mydic.engword [1] = "They were awarded the top prize."; pubvar.mydic.chnword [1] = "(s.)他們獲得頭獎。"; pubvar.mydic.fn [1] = "They were awarded the top prize."; pubvar.mydic.avoiditems [1] = ""; pubvar.mydic.rankx [1] = 1; pubvar.mydic.preferitems [1] = "";
 		pubvar.mydic.wid [2] = 2; pubvar.mydic.engword [2] = "the award for the best actor"; pubvar.mydic.chnword [2] = "(phr.)最佳演員獎"; pubvar.mydic.fn [2] = "the award for the best actor"; pubvar.mydic.avoiditems [2] = ""; pubvar.mydic.rankx [2] = 1; pubvar.mydic.preferitems [2] = "";
@@ -284,12 +284,12 @@ public class mainscenecode1 : MonoBehaviour {
         tmpTogg = PlayerPrefs.GetInt("SavePwd");
 
         	// Color32: r, g, b, a
-		pubvar.aa1 = xxx.MakeTex( 2, 2, new Color32(200,200,200,255) );
-		pubvar.aa2 = xxx.MakeTex( 2, 2, new Color32(243,246,250,255) );
-		pubvar.aa3 = xxx.MakeTex( 2, 2, new Color32(227,238,252,255) );
-		pubvar.aa4 = xxx.MakeTex( 2, 2, new Color32(236,230,222,255) );
-		pubvar.aa5 = xxx.MakeTex( 2, 2, new Color32(242,242,242,255) );
-		pubvar.aa6 = xxx.MakeTex( 2, 2, new Color(0.0f, 1.0f, 0.0f, 0.5f) ); // rgba
+		pubvar.aa1 = xpubvar.MakeTex( 2, 2, new Color32(200,200,200,255) );
+		pubvar.aa2 = xpubvar.MakeTex( 2, 2, new Color32(243,246,250,255) );
+		pubvar.aa3 = xpubvar.MakeTex( 2, 2, new Color32(227,238,252,255) );
+		pubvar.aa4 = xpubvar.MakeTex( 2, 2, new Color32(236,230,222,255) );
+		pubvar.aa5 = xpubvar.MakeTex( 2, 2, new Color32(242,242,242,255) );
+		pubvar.aa6 = xpubvar.MakeTex( 2, 2, new Color(0.0f, 1.0f, 0.0f, 0.5f) ); // rgba
 		guiStyle4.normal.background = pubvar.aa4;
 		guiStyle4.hover.background = pubvar.aa5;
 		guiStyle4.active.background = pubvar.aa3;
@@ -346,7 +346,7 @@ public class mainscenecode1 : MonoBehaviour {
 			else
 				PlayerPrefs.DeleteKey("stringOfPwd");
 			pubvar.xmode = 0;
-			if( xxx.chkEmail(pubvar.stringOfEmail) || pubvar.stringOfPwd==string.Empty)	pubvar.myMsg = pubvar.StrTable[6];
+			if( xpubvar.chkEmail(pubvar.stringOfEmail) || pubvar.stringOfPwd==string.Empty)	pubvar.myMsg = pubvar.StrTable[6];
 			else {
 				pubvar.myMsg = pubvar.StrTable[7];
 				pubvar.LoginSuccessFlag=0;
