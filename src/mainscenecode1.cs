@@ -294,9 +294,9 @@ public class mainscenecode1 : MonoBehaviour {
 		guiStyle4.hover.background = pubvar.aa5;
 		guiStyle4.active.background = pubvar.aa3;
 
-        Vector2 hho = testGUIskin.customStyles[0].contentOffset;
-        hho.x = 50;
-        testGUIskin.customStyles[0].contentOffset = hho; 
+        Vector2 offset = testGUIskin.customStyles[0].contentOffset;
+        offset.x = 50;
+        testGUIskin.customStyles[0].contentOffset = offset; 
 	}
     void OnApplicationQuit()
     {
